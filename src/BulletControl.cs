@@ -44,6 +44,7 @@ public class BulletControl : MonoBehaviour
                 Debug.Log("bullet collided");
                 GenerateProjectiles();
                 Destroy(gameObject);
+                collided = true;
             }
         }
     }

@@ -61,7 +61,7 @@ public class GoriyaBoomerangControl : MonoBehaviour
         if (other.gameObject.tag == "Player")
         {
             HasHealth playerHealth = other.GetComponent<HasHealth>();
-            Utils.flash_enemy(other.gameObject);
+            playerHealth.StartCoroutine(Utils.flash_enemy(other.gameObject));
             AudioSource.PlayClipAtPoint(GameController.Instance.boomerang_hit_sound, Camera.main.transform.position);
 
             // Each trigger entry with the player takes off half a heart.

@@ -10,6 +10,13 @@ static class TestScene
 {
     public static void Load(Action build)
     {
+        ResetStatics();
+        Engine.RegisterScene("Test", build);
+        Engine.LoadScene("Test");
+    }
+
+    public static void ResetStatics()
+    {
         ArrowKeyMovement.controlsOn = true;
         ArrowKeyMovement.current_direction = "down";
         ArrowKeyMovement.direction_vector = Vector3.down;
@@ -20,8 +27,6 @@ static class TestScene
         CustomLevel.is_custom_level = false;
         HorseControl.canMount = true;
         Engine.Hold();
-        Engine.RegisterScene("Test", build);
-        Engine.LoadScene("Test");
     }
 
     public static GameObject Box(string name, Vector3 position, bool trigger = false, string tag = "Untagged")

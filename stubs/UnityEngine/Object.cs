@@ -149,6 +149,8 @@ namespace UnityEngine
             return default;
         }
 
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+
         public bool CompareTag(string t) => tag == t;
 
         static IEnumerable<GameObject> Active => Engine.objects.Where(o => !o.destroyed && o.activeInHierarchy);
@@ -224,6 +226,7 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 direction) => rotation.RotateZ(direction);
         public void Rotate(Vector3 eulers) => rotation = Quaternion.Euler(rotation.euler.x + eulers.x, rotation.euler.y + eulers.y, rotation.euler.z + eulers.z);
 
+        public int childCount => children.Count;
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
