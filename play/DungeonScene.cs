@@ -23,6 +23,8 @@ public static class DungeonScene
         Physics.IgnoreLayerCollision(Layer("Player"), Layer("PlayerWeapon"), true);
         Physics.IgnoreLayerCollision(Layer("PlayerWeapon"), Layer("PlayerWeapon"), true);
         Physics.IgnoreLayerCollision(Layer("Player"), Layer("Doorway"), true);
+        Physics.IgnoreLayerCollision(Layer("Horse"), Layer("Doorway"), true);
+        Physics.IgnoreLayerCollision(Layer("Player"), Layer("Horse"), true);
     }
 
     public static void Build()
@@ -45,9 +47,10 @@ public static class DungeonScene
         controller.AddComponent<EECS494Helper>();
 
         GameObject player = BuildPlayer(cam);
-        BuildHud(player);
-        BuildMenu();
+        GameObject panel = BuildHud(player);
+        GameObject menu = BuildMenu();
         BuildRooms();
+        BuildHorseLevel(player, cam, panel, menu);
     }
 
     static GameObject BuildPlayer(GameObject cam)
@@ -110,7 +113,7 @@ public static class DungeonScene
         return player;
     }
 
-    static void BuildHud(GameObject player)
+    static GameObject BuildHud(GameObject player)
     {
         HasInventory inventory = player.GetComponent<HasInventory>();
         GameObject hud = new GameObject("HUD");
@@ -134,10 +137,11 @@ public static class DungeonScene
         AltWeaponDisplayer displayer = alt.AddComponent<AltWeaponDisplayer>();
         displayer.alt_weapons = new[] { new Sprite("alt_bow"), new Sprite("alt_boomerang"), new Sprite("alt_bomb") };
         displayer.blank_sprite = new Sprite("alt_blank");
+        return panel;
     }
 
     // The menu the scene had: its button fills the menu's rupee and key icons.
-    static void BuildMenu()
+    static GameObject BuildMenu()
     {
         GameObject menu = new GameObject("MenuCanvas");
         menu.AddComponent<Canvas>();
@@ -152,6 +156,7 @@ public static class DungeonScene
         GameObject button = new GameObject("MaxResourcesButton");
         button.transform.parent = menu.transform;
         button.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(resources.SetMaxResources);
+        return menu;
     }
 
     static void BuildRooms()
@@ -198,21 +203,7 @@ public static class DungeonScene
 
         // Room (2,2): a blade trap in the top right corner and a locked left door.
         Room(2, 2, "DLRU");
-        GameObject blade = new GameObject("BladeTrap");
-        blade.tag = "Enemy";
-        blade.layer = Layer("Enemy");
-        blade.transform.position = At(2, 2, 14, 9);
-        blade.AddComponent<SpriteRenderer>().sprite = new Sprite("blade_trap");
-        blade.AddComponent<BoxCollider>().isTrigger = true;
-        blade.AddComponent<Rigidbody>();
-        blade.AddComponent<DamageAmount>();
-        BladeTrap trap = blade.AddComponent<BladeTrap>();
-        trap.movementDirection1 = Vector3.left;
-        trap.movementDirection2 = Vector3.down;
-        trap.move_dist1 = 6;
-        trap.move_dist2 = 4;
-        trap.time1 = 0.5f;
-        trap.time2 = 0.5f;
+        Blade(At(2, 2, 14, 9), Vector3.left, 6, Vector3.down, 4);
         UnlockDoor left_door = LockedDoor(At(2, 2, 0, 5), "DoorLeft", "door_left_locked").AddComponent<UnlockDoor>();
         left_door.isLocked = true;
         left_door.LeftDoor = left_door.gameObject;
@@ -298,8 +289,177 @@ public static class DungeonScene
     }
 
     /// <summary>
+    /// The second level, on the custom rooms: Custom 1 (the start, with carrots and the horse) above
+    /// Custom 3; Custom 2 (the switches) left of it, Custom 4 (the jumps) and Custom 5 (a Stalfos and a
+    /// blade trap) right of it, and Custom 6 (the end switch) below it, behind the gate.
+    /// </summary>
+    static void BuildHorseLevel(GameObject player, GameObject cam, GameObject panel, GameObject menu)
+    {
+        GameObject feed_carrot = HudText("FeedCarrotUI", panel);
+        feed_carrot.GetComponent<Text>().text = "Z: feed a carrot";
+        GameObject mount_ui = HudText("MountHorseCanvas", panel);
+        mount_ui.GetComponent<Text>().text = "C: mount";
+        GameObject dismount_ui = HudText("DismountHorseCanvas", panel);
+        dismount_ui.GetComponent<Text>().text = "C: dismount";
+        dismount_ui.SetActive(false);
+        GameObject carrot_canvas = new GameObject("CarrotCanvas");
+        carrot_canvas.transform.parent = panel.transform;
+        carrot_canvas.AddComponent<Canvas>();
+        carrot_canvas.AddComponent<Image>().sprite = new Sprite("carrot_icon");
+        GameObject slider = new GameObject("HorseTimeSlider");
+        slider.transform.parent = panel.transform;
+        slider.AddComponent<Slider>();
+
+        GameObject horse = new GameObject("Horse");
+        horse.layer = Layer("Horse");
+        horse.transform.position = new Vector3(4, 82, 0);
+        horse.AddComponent<SpriteRenderer>().sprite = new Sprite("horse_down_0");
+        horse.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 1);
+        horse.AddComponent<Rigidbody>().freezeRotation = true;
+        ArrowKeyMovement riding = horse.AddComponent<ArrowKeyMovement>();
+        riding.enabled = false;
+        riding.movementSpeed = 6;
+        riding.walkUpSprites = Sprites("horse_up_", 3);
+        riding.walkDownSprites = Sprites("horse_down_", 3);
+        riding.walkLeftSprites = Sprites("horse_left_", 3);
+        riding.walkRightSprites = Sprites("horse_right_", 3);
+        horse.AddComponent<FollowPlayer>().player = player;
+        HorseControl control = horse.AddComponent<HorseControl>();
+        control.HorseTimeSlider = slider.GetComponent<Slider>();
+        control.mad_sprite1 = new Sprite("horse_mad_1");
+        control.mad_sprite2 = new Sprite("horse_mad_2");
+        control.mad_sprite3 = new Sprite("horse_mad_3");
+        control.normal_sprite = new Sprite("horse_down_0");
+        horse.AddComponent<HorseRoomTransitions>().cam = cam;
+        horse.AddComponent<Jump>();
+        horse.AddComponent<KillEnemies>();
+
+        MountHorse mount = player.AddComponent<MountHorse>();
+        mount.SecondaryWeaponUI = GameObject.Find("AltWeaponImage");
+        mount.FeedCarrotUI = feed_carrot;
+        mount.mountUI = mount_ui;
+        mount.dismountUI = dismount_ui;
+
+        CustomLevel level = new GameObject("CustomLevel").AddComponent<CustomLevel>();
+        level.player_comp = player.GetComponent<Player>();
+        level.mount = mount;
+        level.CarrotCanvas = carrot_canvas.GetComponent<Canvas>();
+        level.MountHorseCanvas = mount_ui;
+        level.DismountHorseCanvas = dismount_ui;
+        level.horseobj = horse;
+        level.slider = slider;
+        GameObject end_level = new GameObject("EndCustomLevelButton");
+        end_level.transform.parent = menu.transform;
+        end_level.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(level.EndCustomLevel);
+
+        // Room Custom 1: the start, with carrots.
+        Room(0, 7, "D");
+        foreach (float dx in new[] { 6f, 8f, 10f })
+        {
+            Pickup("Carrot", At(0, 7, dx, 3)).AddComponent<Carrots>();
+        }
+
+        // Room Custom 3: a Gel, a carrot and the gate down to the end switch.
+        Room(0, 6, "UDLR");
+        HorseLevelEnemy(Gel(At(0, 6, 11, 7)));
+        Pickup("Carrot", At(0, 6, 3, 7)).AddComponent<Carrots>();
+        GameObject gate = new GameObject("Gate");
+        gate.transform.position = At(0, 6, 7.5f, 0);
+        gate.AddComponent<SpriteRenderer>().sprite = new Sprite("gate_shut");
+        gate.AddComponent<BoxCollider>().size = new Vector3(2, 1, 1);
+
+        // Room Custom 2: two switches; the door behind the player locks until both are held.
+        Room(-1, 6, "R");
+        GameObject door = new GameObject("ButtonDoor");
+        door.layer = Layer("Doorway");
+        door.transform.position = At(-1, 6, 15, 5);
+        door.AddComponent<SpriteRenderer>().sprite = new Sprite("door_right_open");
+        BoxCollider door_box = door.AddComponent<BoxCollider>();
+        door_box.center = new Vector3(0.25f, 0, 0);
+        door_box.size = new Vector3(0.5f, 1, 0.1f);
+        ButtonsControl buttons = new GameObject("ButtonsControl").AddComponent<ButtonsControl>();
+        buttons.Player = player;
+        buttons.Horse = horse;
+        buttons.Door = door;
+        buttons.open_sprite = new Sprite("door_right_open");
+        buttons.locked_sprite = new Sprite("door_right_locked");
+        buttons.button1 = Switch("Button1", At(-1, 6, 5, 3));
+        buttons.button1.gate = gate;
+        buttons.button1.open_gate_sprite = new Sprite("gate_open");
+        buttons.button2 = Switch("Button2", At(-1, 6, 5, 7));
+
+        // Room Custom 4: a log to jump across and a fence to jump up over.
+        Room(1, 6, "LR");
+        Obstacle("Log", At(1, 6, 6, 5), "CanJumpHorizontal");
+        Obstacle("Fence", At(1, 6, 11, 7), "CanJumpVertical");
+
+        // Room Custom 5: a Stalfos and a blade trap, which throw the rider.
+        Room(2, 6, "L");
+        HorseLevelEnemy(Stalfos(At(2, 6, 10, 7)));
+        Blade(At(2, 6, 10, 2), Vector3.left, 8, Vector3.up, 6);
+
+        // Room Custom 6: the end switch.
+        Room(0, 5, "U");
+        GameObject end_switch = new GameObject("EndButton");
+        end_switch.transform.position = At(0, 5, 7.5f, 5);
+        end_switch.AddComponent<SpriteRenderer>().sprite = new Sprite("switch_up");
+        end_switch.AddComponent<BoxCollider>().isTrigger = true;
+        EndButton end = end_switch.AddComponent<EndButton>();
+        end.spawnableItems = new[] { Pickup("rupee", Vector3.zero, true), Pickup("Heart", Vector3.zero, true) };
+        end.spawnPoint = Marker("EndItemsStart", At(0, 5, 3, 2)).transform;
+        end.celebrate1 = new Sprite("link_celebrate_1");
+        end.celebrate2 = new Sprite("link_celebrate_2");
+        end.original = new Sprite("link_down_0");
+        end.button_sprites = new[] { new Sprite("switch_up"), new Sprite("switch_down") };
+    }
+
+    /// <summary>
+    /// A blade trap: a trigger the player runs into, without HasHealth, since nothing can hurt it and
+    /// an uncountable enemy would keep its room shut for good.
+    /// </summary>
+    static void Blade(Vector3 position, Vector3 direction1, float distance1, Vector3 direction2, float distance2)
+    {
+        GameObject blade = new GameObject("BladeTrap");
+        blade.tag = "Enemy";
+        blade.layer = Layer("Enemy");
+        blade.transform.position = position;
+        blade.AddComponent<SpriteRenderer>().sprite = new Sprite("blade_trap");
+        blade.AddComponent<BoxCollider>().isTrigger = true;
+        blade.AddComponent<Rigidbody>();
+        blade.AddComponent<DamageAmount>();
+        BladeTrap trap = blade.AddComponent<BladeTrap>();
+        trap.movementDirection1 = direction1;
+        trap.movementDirection2 = direction2;
+        trap.move_dist1 = distance1;
+        trap.move_dist2 = distance2;
+        trap.time1 = 0.5f;
+        trap.time2 = 0.5f;
+    }
+
+    static Button Switch(string name, Vector3 position)
+    {
+        GameObject floor_switch = new GameObject(name);
+        floor_switch.transform.position = position;
+        floor_switch.AddComponent<SpriteRenderer>().sprite = new Sprite("switch_up");
+        floor_switch.AddComponent<BoxCollider>().isTrigger = true;
+        Button button = floor_switch.AddComponent<Button>();
+        button.button_sprites = new[] { new Sprite("switch_up"), new Sprite("switch_down") };
+        return button;
+    }
+
+    static void Obstacle(string name, Vector3 position, string layer)
+    {
+        GameObject obstacle = new GameObject(name);
+        obstacle.layer = Layer(layer);
+        obstacle.transform.position = position;
+        obstacle.AddComponent<SpriteRenderer>().sprite = new Sprite(name.ToLower());
+        obstacle.AddComponent<BoxCollider>();
+    }
+
+    /// <summary>
     /// Walls named "Tile_WALL" around room (i,j), with a gap and a door trigger on each side named
-    /// in doors (L, R, U, D): one tile for a side door, two for an up or down door.
+    /// in doors (L, R, U, D): one tile for a side door, two for an up or down door. The triggers are
+    /// half a tile thick, so that the 2.75 unit slide of a room switch ends clear of the next room's.
     /// </summary>
     static void Room(int i, int j, string doors, string wall_tag = "Untagged")
     {
@@ -309,7 +469,7 @@ public static class DungeonScene
             {
                 Wall(At(i, j, 3, dy), 7, 1, wall_tag);
                 Wall(At(i, j, 12, dy), 7, 1, wall_tag);
-                Trigger("Door", At(i, j, 7.5f, dy), new Vector3(2, 1, 1), side == "U" ? "DoorUp" : "DoorDown");
+                Trigger("Door", At(i, j, 7.5f, dy), new Vector3(2, 0.5f, 1), side == "U" ? "DoorUp" : "DoorDown");
             }
             else Wall(At(i, j, 7.5f, dy), 16, 1, wall_tag);
         }
@@ -319,7 +479,7 @@ public static class DungeonScene
             {
                 Wall(At(i, j, dx, 2), 1, 5, wall_tag);
                 Wall(At(i, j, dx, 8), 1, 5, wall_tag);
-                Trigger("Door", At(i, j, dx, 5), new Vector3(1, 1, 1), side == "L" ? "DoorLeft" : "DoorRight");
+                Trigger("Door", At(i, j, dx, 5), new Vector3(0.5f, 1, 1), side == "L" ? "DoorLeft" : "DoorRight");
             }
             else Wall(At(i, j, dx, 5), 1, 11, wall_tag);
         }
@@ -403,6 +563,13 @@ public static class DungeonScene
         GameObject enemy = new GameObject(name);
         enemy.transform.position = position;
         EnemyParts(enemy, name.ToLower());
+        return enemy;
+    }
+
+    // The horse level's enemies are triggers, so the ridden horse runs into them (KillEnemies).
+    static GameObject HorseLevelEnemy(GameObject enemy)
+    {
+        enemy.GetComponent<BoxCollider>().isTrigger = true;
         return enemy;
     }
 

@@ -38,7 +38,7 @@ static class Dungeon
     public static string Room(GameObject obj) => Utils.GetCurrentRoom(obj);
 
     public static GameObject[] InRoom(string name, string room) =>
-        new[] { "Enemy", "DoorLeft", "DoorRight", "DoorUp", "DoorDown", "Untagged" }.SelectMany(GameObject.FindGameObjectsWithTag)
+        new[] { "Enemy", "DoorLeft", "DoorRight", "DoorUp", "DoorDown", "Untagged", "Pickup" }.SelectMany(GameObject.FindGameObjectsWithTag)
             .Where(o => o.name.StartsWith(name) && Utils.GetCurrentRoom(o) == room).ToArray();
 
     /// <summary>Picks up the named pickup by standing on it.</summary>
