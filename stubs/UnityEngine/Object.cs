@@ -103,16 +103,17 @@ namespace UnityEngine
         internal List<Component> components = new List<Component>();
 
         /// <summary>Puts a new object into the scene.</summary>
-        public GameObject(string name) : this(name, false)
+        public GameObject(string name) : this(name, true)
         {
-            EnterScene();
         }
 
-        internal GameObject(string name, bool in_scene)
+        /// <summary>Without enter_scene the object stays out of the scene: a prefab, or a copy still being made.</summary>
+        internal GameObject(string name, bool enter_scene)
         {
             this.name = name;
             transform = new Transform { gameObject = this };
             components.Add(transform);
+            if (enter_scene) EnterScene();
         }
 
         internal void EnterScene()

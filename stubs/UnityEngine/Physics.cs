@@ -37,15 +37,11 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public float distance { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public Transform transform => collider.transform;
     }
 
     public static class Physics
@@ -82,7 +78,7 @@ namespace UnityEngine
                 if (t >= 0 && t <= maxDistance && t < best)
                 {
                     best = t;
-                    hitInfo = new RaycastHit { collider = c, distance = t, point = origin + (Vector3)(dir * t) };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return best < float.MaxValue;
