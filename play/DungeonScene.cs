@@ -248,12 +248,14 @@ public static class DungeonScene
         Room(2, 4, "");
         GameObject from_secret = Pickup("SecretTileBack", At(2, 4, 7.5f, 8));
         from_secret.tag = "Room2";
+        Transform exit_view = Marker("SecretRoomExitView", At(2, 3, 7.5f, 6.5f) + new Vector3(0, 0, -10)).transform;
+        Transform secret_view = Marker("SecretRoomView", At(2, 4, 7.5f, 6.5f) + new Vector3(0, 0, -10)).transform;
         foreach (GameObject tile in new[] { to_secret, from_secret })
         {
             SecretRoomTransition transition = tile.AddComponent<SecretRoomTransition>();
             transition.playerCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
-            transition.room1Exit = Marker("SecretRoomExitView", At(2, 3, 7.5f, 6.5f) + new Vector3(0, 0, -10)).transform;
-            transition.room2Entry = Marker("SecretRoomView", At(2, 4, 7.5f, 6.5f) + new Vector3(0, 0, -10)).transform;
+            transition.room1Exit = exit_view;
+            transition.room2Entry = secret_view;
             transition.room1EnterTile = to_secret.transform;
             transition.room2EnterTile = from_secret.transform;
         }

@@ -120,7 +120,7 @@ namespace UnityEngine
                 if (blockers.Count == 0) rb.transform.position = to;
                 foreach (var pair in blockers) now_contacts[Key(pair.Item1, pair.Item2)] = pair;
             }
-            Dispatch(contacts, now_contacts, "OnCollision", (g, other) => new Collision { collider = other });
+            Dispatch(contacts, now_contacts, "OnCollision", other => new Collision { collider = other });
             contacts = now_contacts;
 
             var now_overlaps = new Dictionary<(int, int), (Collider, Collider)>();
@@ -133,14 +133,14 @@ namespace UnityEngine
                     if (ba.Overlaps(Box.Of(b, b.transform.position))) now_overlaps[Key(a, b)] = (a, b);
                 }
             }
-            Dispatch(overlaps, now_overlaps, "OnTrigger", (g, other) => other);
+            Dispatch(overlaps, now_overlaps, "OnTrigger", other => other);
             overlaps = now_overlaps;
         }
 
         // Enter for new pairs, Stay for lasting ones, Exit for parted ones whose objects still exist;
         // each side is told of the other.
         static void Dispatch(Dictionary<(int, int), (Collider, Collider)> before, Dictionary<(int, int), (Collider, Collider)> now,
-            string prefix, Func<GameObject, Collider, object> arg)
+            string prefix, Func<Collider, object> arg)
         {
             foreach (var kv in now)
             {
@@ -153,11 +153,11 @@ namespace UnityEngine
             }
         }
 
-        static void Send(Collider a, Collider b, string message, Func<GameObject, Collider, object> arg)
+        static void Send(Collider a, Collider b, string message, Func<Collider, object> arg)
         {
             if (a.gameObject.destroyed || b.gameObject.destroyed) return;
-            Engine.SendAll(a.gameObject, message, arg(a.gameObject, b));
-            Engine.SendAll(b.gameObject, message, arg(b.gameObject, a));
+            Engine.SendAll(a.gameObject, message, arg(b));
+            Engine.SendAll(b.gameObject, message, arg(a));
         }
 
         struct Box
