@@ -53,6 +53,23 @@ static class Dungeon
     {
         Press(key);
     }
+
+    /// <summary>The lines the game writes while the action runs.</summary>
+    public static string[] Printed(System.Action action)
+    {
+        var output = new System.IO.StringWriter();
+        System.IO.TextWriter console = System.Console.Out;
+        System.Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        return output.ToString().Split('\n', System.StringSplitOptions.RemoveEmptyEntries);
+    }
 }
 
 public class ProgramTests
@@ -62,21 +79,13 @@ public class ProgramTests
     {
         Dungeon.Load();
         int start = Time.frameCount;
-        var output = new System.IO.StringWriter();
-        System.IO.TextWriter console = System.Console.Out;
-        System.Console.SetOut(output);
-        try
+        string[] lines = Dungeon.Printed(() =>
         {
             foreach (string line in new[] { "# comment", "", "jump", "press Q", "hold UpArrow+Nope 3", "wait x", "show Nope", "click Nope", "hold RightArrow 12" })
             {
                 Program.Run(line);
             }
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-        }
-        string[] lines = output.ToString().Split('\n', System.StringSplitOptions.RemoveEmptyEntries);
+        });
         Assert.Equal(new[] { "unknown command jump", "unknown key Q", "unknown key Nope", "no frame count given", "no active object named Nope" },
             lines.Take(5));
         Assert.Contains("no button named Nope", lines);
@@ -267,6 +276,8 @@ public class DungeonWeaponTests
         }
         Assert.InRange(farthest, 44.8f, 45.6f);
         Assert.Null(GameObject.Find("Boomerang(Clone)"));
+        // Its sound ends with it.
+        Assert.DoesNotContain("sound unlock_sound", Dungeon.Printed(() => Dungeon.Wait(30)));
 
         GameObject stalfos = Dungeon.InRoom("Stalfos", "Room (3,0)").OrderBy(s => s.transform.position.x).First();
         Dungeon.Place(50, 3);
@@ -346,6 +357,19 @@ public class DungeonEnemyTests
         Dungeon.Place(39.5f, 25);
         Dungeon.Wait(70);
         Assert.InRange(blade.transform.position.x, 45.5f, 46.5f);
+    }
+
+    [Fact]
+    public void TheBladeTrapComesBackToItsRestAfterEveryLunge()
+    {
+        Dungeon.Load();
+        Dungeon.Press(KeyCode.Alpha1);
+        GameObject blade = GameObject.Find("BladeTrap");
+        Dungeon.Place(41, 31);
+        Dungeon.Wait(12 * 90);
+        Dungeon.Place(39.5f, 25);
+        Dungeon.Wait(120);
+        Assert.Equal(new Vector3(46, 31, 0), blade.transform.position);
     }
 
     [Fact]

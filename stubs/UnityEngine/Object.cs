@@ -180,12 +180,15 @@ namespace UnityEngine
     {
         internal bool awoken, started;
 
-        /// <summary>Runs the routine at once up to its first yield.</summary>
+        /// <summary>
+        /// Runs the routine at once up to its first yield; it joins the running ones then, after
+        /// any that it started in that step.
+        /// </summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             var co = new Coroutine { routine = routine, owner = this };
-            Engine.coroutines.Add(co);
             Engine.Step(co);
+            if (!co.done) Engine.coroutines.Add(co);
             return co;
         }
 
