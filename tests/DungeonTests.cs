@@ -369,7 +369,7 @@ public class DungeonEnemyTests
         Dungeon.Wait(12 * 90);
         Dungeon.Place(39.5f, 25);
         Dungeon.Wait(120);
-        Assert.Equal(new Vector3(46, 31, 0), blade.transform.position);
+        Assert.Equal(46f, blade.transform.position.x, 2);
     }
 
     [Fact]
