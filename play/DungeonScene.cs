@@ -568,10 +568,11 @@ public static class DungeonScene
         return enemy;
     }
 
-    // The horse level's enemies are triggers, so the ridden horse runs into them (KillEnemies).
+    // The horse level's enemies keep their solid box, which walls hold, and get a trigger a little
+    // larger around it, which the ridden horse runs into (KillEnemies).
     static GameObject HorseLevelEnemy(GameObject enemy)
     {
-        enemy.GetComponent<BoxCollider>().isTrigger = true;
+        enemy.AddComponent<BoxCollider>().isTrigger = true;
         return enemy;
     }
 

@@ -34,7 +34,7 @@ public class CustomLevel : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // is_custom_level is static and never reset here, so the level starts only once per run.
+        // is_custom_level is static; EndCustomLevel sets it back, so the level can start again.
         if (Input.GetKeyDown(KeyCode.Alpha4) && (ArrowKeyMovement.controlsOn == true ) && (is_custom_level == false))
         {
             is_custom_level = true;
@@ -64,6 +64,7 @@ public class CustomLevel : MonoBehaviour
         MountHorseCanvas.SetActive(false);
         DismountHorseCanvas.SetActive(false);
         slider.SetActive(false);
+        is_custom_level = false;
         Debug.Log(Utils.GetCurrentRoom(playerobj));
         // Called after the move so enemy movement is updated for the room the player now stands
         // in.

@@ -28,7 +28,7 @@ public class KillEnemies : MonoBehaviour
                     Instantiate(item, other.transform.position, Quaternion.identity);
                 }
                 
-                Destroy(other.gameObject);
+                other.GetComponent<HasHealth>().SetHealth(0);
                 AudioSource.PlayClipAtPoint(GameController.Instance.hit_enemy_sound, Camera.main.transform.position);
             } else if (other.name.StartsWith("Stalfos")) {
                 if (MountHorse.isMounted) {

@@ -41,7 +41,7 @@ public class MountHorse : MonoBehaviour
     {
         // if in range of the horse and not mounted and 'c' is pressed, then mount
         // otherwise if 'c' was pressed while mounted, then end ride
-        if (!isMounted && Input.GetKeyDown(KeyCode.C) && HorseControl.canMount && CustomLevel.is_custom_level && ArrowKeyMovement.controlsOn) {
+        if (!isMounted && Input.GetKeyDown(KeyCode.C) && HorseControl.canMount && CustomLevel.is_custom_level && ArrowKeyMovement.controlsOn && Vector3.Distance(transform.position, horse.transform.position) < 2.5f) {
             SetRideState();
             // Snaps onto the horse and clears physics velocity so leftover momentum does not pull
             // the player off.

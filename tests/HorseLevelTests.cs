@@ -41,6 +41,21 @@ public class HorseLevelTests
     }
 
     [Fact]
+    public void AfterTheLevelEndsTheHorseStaysBehindAndAlpha4StartsItAgain()
+    {
+        StartLevel(false);
+        Dungeon.PickUp("Carrot");
+        Program.Run("click EndCustomLevelButton");
+        Dungeon.Hold(KeyCode.RightArrow, 10);
+        Assert.Equal(new Vector3(4, 82, 0), Horse.transform.position);
+        Dungeon.Press(KeyCode.C);
+        Assert.False(MountHorse.isMounted);
+
+        Dungeon.Press(KeyCode.Alpha4);
+        Assert.Equal(new Vector3(3, 80, 0), Dungeon.Player.transform.position);
+    }
+
+    [Fact]
     public void WithCarrotsTheHorseWalksBesideThePlayer()
     {
         StartLevel(false);
@@ -70,6 +85,15 @@ public class HorseLevelTests
         Assert.True(Mount.SecondaryWeaponUI.activeSelf && Mount.mountUI.activeSelf);
         Assert.False(Mount.FeedCarrotUI.activeSelf || Mount.dismountUI.activeSelf);
         Assert.True(Dungeon.Player.GetComponent<BoxCollider>().enabled);
+    }
+
+    [Fact]
+    public void CDoesNothingFarFromTheHorse()
+    {
+        StartLevel(false);
+        Dungeon.Place(10, 82);
+        Dungeon.Press(KeyCode.C);
+        Assert.False(MountHorse.isMounted);
     }
 
     [Fact]
@@ -150,6 +174,40 @@ public class HorseLevelTests
         Dungeon.Hold(KeyCode.RightArrow, 20);
         Assert.False(MountHorse.isMounted);
         Assert.False(HorseControl.canMount);
+    }
+
+    [Fact]
+    public void AGelTheHorseKillsOpensTheDoorsItsRoomShut()
+    {
+        StartLevel(false);
+        Dungeon.Hold(KeyCode.RightArrow, 68);
+        Dungeon.Hold(KeyCode.DownArrow, 60);
+        Dungeon.Wait(160);
+        GameObject[] doors = Dungeon.InRoom("Door", "Room Custom 3");
+        Assert.All(doors, door => Assert.False(door.GetComponent<BoxCollider>().isTrigger));
+
+        Dungeon.Press(KeyCode.C);
+        GameObject gel = Dungeon.InRoom("Gel", "Room Custom 3").Single();
+        PlaceHorse(gel.transform.position.x, gel.transform.position.y);
+        Dungeon.Wait(1);
+        Assert.All(doors, door => Assert.True(door.GetComponent<BoxCollider>().isTrigger));
+    }
+
+    [Fact]
+    public void WallsHoldTheLevelsEnemiesLeftMoving()
+    {
+        StartLevel(false);
+        GameObject gel = Dungeon.InRoom("Gel", "Room Custom 3").Single();
+        GameObject stalfos = Dungeon.InRoom("Stalfos", "Room Custom 5").Single();
+        foreach (float x in new[] { 7.5f, 39.5f, 3 })
+        {
+            Dungeon.Place(x, 72);
+            Dungeon.Player.GetComponent<Player>().UpdateEnemyMovement();
+            Dungeon.Wait(30);
+        }
+        Dungeon.Wait(600);
+        Assert.Equal("Room Custom 3", Dungeon.Room(gel));
+        Assert.Equal("Room Custom 5", Dungeon.Room(stalfos));
     }
 
     [Fact]
