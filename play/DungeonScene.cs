@@ -281,7 +281,7 @@ public static class DungeonScene
         hint.AddComponent<Canvas>();
         GameObject hint_text = new GameObject("OldManText");
         hint_text.transform.parent = hint.transform;
-        hint_text.AddComponent<Text>().text = "EASTMOST PENINSULA IS THE SECRET.";
+        hint_text.AddComponent<Text>().text = "IN THE ROOM ABOVE THE BLADE TRAP, A TILE NEAR THE EAST WALL LEADS TO A SECRET.";
         GameObject old_man_room = new GameObject("OldManTrigger");
         old_man_room.transform.position = At(0, 3, 7.5f, 5);
         BoxCollider near_old_man = old_man_room.AddComponent<BoxCollider>();
@@ -462,6 +462,8 @@ public static class DungeonScene
     /// Walls named "Tile_WALL" around room (i,j), with a gap and a door trigger on each side named
     /// in doors (L, R, U, D): one tile for a side door, two for an up or down door. The triggers are
     /// half a tile thick, so that the 2.75 unit slide of a room switch ends clear of the next room's.
+    /// The walls beside a side door don't get wall_tag: a Wallmaster spawned from one would start
+    /// against it and vanish.
     /// </summary>
     static void Room(int i, int j, string doors, string wall_tag = "Untagged")
     {
@@ -479,8 +481,8 @@ public static class DungeonScene
         {
             if (doors.Contains(side))
             {
-                Wall(At(i, j, dx, 2), 1, 5, wall_tag);
-                Wall(At(i, j, dx, 8), 1, 5, wall_tag);
+                Wall(At(i, j, dx, 2), 1, 5, "Untagged");
+                Wall(At(i, j, dx, 8), 1, 5, "Untagged");
                 Trigger("Door", At(i, j, dx, 5), new Vector3(0.5f, 1, 1), side == "L" ? "DoorLeft" : "DoorRight");
             }
             else Wall(At(i, j, dx, 5), 1, 11, wall_tag);

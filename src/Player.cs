@@ -51,8 +51,12 @@ public class Player : MonoBehaviour
     public void EndGame()
     {
         Debug.Log("Game Over! Restarting the game...");
-        // number_enemies is static, so it survives the scene reload and has to be reset first.
+        // number_enemies, isUsingWeapon and controlsOn are static, so they survive the scene reload
+        // and have to be reset first; the swing or switch that would set them back ends with the
+        // old scene.
         EnemyDefeatedProgress.Instance.init_dictionary();
+        WeaponUtils.isUsingWeapon = false;
+        ArrowKeyMovement.controlsOn = true;
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 

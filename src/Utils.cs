@@ -98,12 +98,13 @@ public class Utils{
     }
 
     /// <summary>
-    /// Disables the enemy's movement for 2 seconds, then re-enables it; the enemy needs a
-    /// MovementBase.
+    /// Disables the enemy's movement and stops its body for 2 seconds, then re-enables the
+    /// movement; the enemy needs a MovementBase and a Rigidbody.
     /// </summary>
     public static IEnumerator stun_enemy (GameObject enemy) {
         MovementBase enemyMovementScript = enemy.GetComponent<MovementBase>();
         enemyMovementScript.enabled = false;
+        enemy.GetComponent<Rigidbody>().linearVelocity = Vector3.zero;
         yield return new WaitForSeconds(2f);
         enemyMovementScript.enabled = true;
     }

@@ -263,6 +263,8 @@ public class DungeonWeaponTests
     public void BoomerangFliesOutAndBackStunsAStalfosAndHurtsAGel()
     {
         Dungeon.Load();
+        // God mode, so that a Stalfos walking into the player brings no hit stun to spoil the aim.
+        Dungeon.Press(KeyCode.Alpha1);
         Dungeon.PickUp("PickupBoomerang");
         Dungeon.Press(KeyCode.LeftShift);
         Dungeon.Place(40, 5);
@@ -287,7 +289,10 @@ public class DungeonWeaponTests
         Dungeon.Wait(20);
         Assert.False(stalfos.GetComponent<HumanoidMovement>().enabled);
         Assert.Equal(3f, stalfos.GetComponent<HasHealth>().getHealth());
-        Dungeon.Wait(180);
+        Vector3 stunned_at = stalfos.transform.position;
+        Dungeon.Wait(60);
+        Assert.Equal(stunned_at, stalfos.transform.position);
+        Dungeon.Wait(120);
         Assert.True(stalfos.GetComponent<HumanoidMovement>().enabled);
 
         GameObject gel = Dungeon.InRoom("Gel", "Room (1,0)").OrderBy(g => g.transform.position.x).First();
@@ -384,6 +389,22 @@ public class DungeonEnemyTests
     }
 
     [Fact]
+    public void WallmastersSpawnedAsThePlayerComesInByTheRightDoorStay()
+    {
+        Dungeon.Load();
+        for (int i = 0; i < 20; i++)
+        {
+            Dungeon.Place(33, 27);
+            GameObject[] before = GameObject.FindGameObjectsWithTag("Enemy");
+            Dungeon.Place(30.8f, 27);
+            GameObject spawned = GameObject.FindGameObjectsWithTag("Enemy").Except(before).Single();
+            Dungeon.Wait(10);
+            Assert.True(spawned != null);
+            Object.Destroy(spawned);
+        }
+    }
+
+    [Fact]
     public void ContactHurtsWithHitStunAndDeathRestartsTheScene()
     {
         Dungeon.Load();
@@ -403,6 +424,28 @@ public class DungeonEnemyTests
         Assert.InRange(Dungeon.Player.transform.position.x, 39.5f, 40.5f);
         Dungeon.Wait(1);
         Assert.Equal("3", Dungeon.Hud("HeartText"));
+    }
+
+    [Fact]
+    public void DyingMidSwingOrMidSwitchLeavesTheRestartedGamePlayable()
+    {
+        Dungeon.Load();
+        Engine.Hold(KeyCode.X);
+        Engine.Frame();
+        Dungeon.Health.SetHealth(0);
+        Engine.Hold();
+        Engine.Frame();
+        Dungeon.Press(KeyCode.X);
+        Assert.NotNull(GameObject.Find("Sword(Clone)"));
+
+        Dungeon.Wait(20);
+        Dungeon.Place(34, 5);
+        Dungeon.Hold(KeyCode.LeftArrow, 30);
+        Assert.False(ArrowKeyMovement.controlsOn);
+        Dungeon.Health.SetHealth(0);
+        Engine.Frame();
+        Dungeon.Hold(KeyCode.RightArrow, 15);
+        Assert.True(Dungeon.Player.transform.position.x > 40.3f);
     }
 }
 
