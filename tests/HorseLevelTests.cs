@@ -199,9 +199,10 @@ public class HorseLevelTests
         StartLevel(false);
         GameObject gel = Dungeon.InRoom("Gel", "Room Custom 3").Single();
         GameObject stalfos = Dungeon.InRoom("Stalfos", "Room Custom 5").Single();
-        foreach (float x in new[] { 7.5f, 39.5f, 3 })
+        // Into Custom 3, then Custom 5, then back up to Custom 1.
+        foreach (Vector3 at in new[] { new Vector3(7.5f, 72, 0), new Vector3(39.5f, 72, 0), new Vector3(3, 80, 0) })
         {
-            Dungeon.Place(x, 72);
+            Dungeon.Place(at.x, at.y);
             Dungeon.Player.GetComponent<Player>().UpdateEnemyMovement();
             Dungeon.Wait(30);
         }
