@@ -14,9 +14,10 @@ public class Bow : WeaponUtils
 
     void Update()
     {
-        //player casts bow
+        //player casts bow; while an arrow or bullet is alive the new arrow would be refused, so
+        //the bow waits and no rupee is spent
         if(Input.GetKeyDown(KeyCode.Z) && ArrowKeyMovement.controlsOn && !isUsingWeapon
-         && inventory.GetRupees() > 0){
+         && inventory.GetRupees() > 0 && ArrowControl.InstanceArrow == null && BulletControl.InstanceBullet == null){
           StartCoroutine(RenderWeapon());
           inventory.AddRupees(-1);
         }

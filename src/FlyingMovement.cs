@@ -97,9 +97,15 @@ public class FlyingMovement : MovementBase
             Vector3.left + Vector3.down
         };
 
+        // With all eight blocked within one unit it stands still until the next draw.
+        if (!System.Array.Exists(possibleDirections, CanMoveInDirection))
+        {
+            movementDirection = Vector3.zero;
+            return;
+        }
+
         Vector3 nextDirection;
-        // Keeps drawing until a direction is clear. If all eight are blocked within one unit this
-        // loop never ends.
+        // Keeps drawing until a direction is clear.
         do
         {
             // Choose a random direction

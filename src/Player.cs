@@ -256,7 +256,7 @@ public class Player : MonoBehaviour
 
     /// <summary>
     /// Spends one key only when the door is locked and a key is held, and takes the key before the
-    /// door opens. Only up, right and left unlock a door here.
+    /// door opens. Only up, right and left unlock a door here, so a locked down door takes no key.
     /// </summary>
     public void CheckLocks(GameObject other, string direction)
     {
@@ -265,7 +265,7 @@ public class Player : MonoBehaviour
 
         if (script != null)
         {
-            if (inventory.GetKeys() > 0 && script.isLocked)
+            if (inventory.GetKeys() > 0 && script.isLocked && direction != "down")
             {
                 inventory.AddKeys(-1);
 

@@ -140,6 +140,8 @@ public class WallmasterControl : MonoBehaviour
                         continue;
                     }
                     enemy.GetComponent<WallmasterMovement>().enabled = false;
+                    // Its velocity outlives the script, so it is cleared for the creeper to stay put.
+                    enemy.GetComponent<Rigidbody>().linearVelocity = Vector3.zero;
                 }
             }
         }

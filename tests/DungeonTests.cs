@@ -157,6 +157,10 @@ public class DungeonWalkingTests
 
         Dungeon.PickUp("Key");
         Assert.Equal("1", Dungeon.Hud("KeyText"));
+        // A locked down door has no unlock, so bumping into it keeps the key.
+        TestScene.Box("Door", new Vector3(43, 1.5f, 0), tag: "DoorDown").AddComponent<UnlockDoor>().isLocked = true;
+        Dungeon.Hold(KeyCode.DownArrow, 20);
+        Assert.Equal("1", Dungeon.Hud("KeyText"));
         Dungeon.Place(39.5f, 8.5f);
         Dungeon.Hold(KeyCode.UpArrow, 40);
         Assert.Equal("0", Dungeon.Hud("KeyText"));
@@ -217,6 +221,13 @@ public class DungeonWeaponTests
         Dungeon.Wait(12);
         Assert.Null(GameObject.Find("SwordBeam(Clone)"));
         Assert.Equal(4, new[] { "UL", "UR", "BL", "BR" }.Count(s => GameObject.Find("BeamShard" + s + "(Clone)") != null));
+
+        // Against the locked up door the beam touches both halves and the door trigger at once, and
+        // still bursts only once.
+        Dungeon.Wait(30);
+        Dungeon.Place(39.5f, 9.05f);
+        Dungeon.Press(KeyCode.X);
+        Assert.Equal(4, GameObject.FindGameObjectsWithTag("Untagged").Count(o => o.name.StartsWith("BeamShard")));
     }
 
     [Fact]
@@ -257,6 +268,14 @@ public class DungeonWeaponTests
         Dungeon.Wait(20);
         Dungeon.Press(KeyCode.Z);
         Assert.Null(GameObject.Find("Arrow(Clone)"));
+
+        // A press while the arrow still flies shoots nothing and costs nothing.
+        Dungeon.PickUp("rupee");
+        Dungeon.PickUp("rupee");
+        Dungeon.Press(KeyCode.Z);
+        Dungeon.Wait(20);
+        Dungeon.Press(KeyCode.Z);
+        Assert.Equal("1", Dungeon.Hud("RupeeText"));
     }
 
     [Fact]
@@ -389,7 +408,7 @@ public class DungeonEnemyTests
     }
 
     [Fact]
-    public void WallmastersSpawnedAsThePlayerComesInByTheRightDoorStay()
+    public void WallmastersSpawnedAsThePlayerComesInByTheRightDoorStayAndStandStillOnceThePlayerLeaves()
     {
         Dungeon.Load();
         for (int i = 0; i < 20; i++)
@@ -402,6 +421,17 @@ public class DungeonEnemyTests
             Assert.True(spawned != null);
             Object.Destroy(spawned);
         }
+
+        // Once the player leaves, a hand that was homing on them stands still.
+        Dungeon.Place(33, 27);
+        Dungeon.Place(30.8f, 27);
+        GameObject hand = GameObject.Find("Wallmaster(Clone)");
+        Dungeon.Wait(30);
+        Dungeon.Place(33, 27);
+        Vector3 left_at = hand.transform.position;
+        Dungeon.Wait(30);
+        Assert.True(hand != null);
+        Assert.Equal(left_at, hand.transform.position);
     }
 
     [Fact]

@@ -165,3 +165,31 @@ public class HumanoidMovementTests
         Assert.InRange(System.Math.Abs(stalfos.transform.position.x - wall_x), 0.9f, 2.05f);
     }
 }
+
+public class FlyingMovementTests
+{
+    [Fact]
+    public void StandsStillWhenWalledInOnEverySide()
+    {
+        GameObject gel = null;
+        TestScene.Load(() =>
+        {
+            // Walls 0.6 units off on each side, those above and below wide enough to block the
+            // diagonals too.
+            foreach (float y in new[] { 3.9f, 6.1f })
+            {
+                TestScene.Box("Tile_WALL", new Vector3(40, y, 0)).GetComponent<BoxCollider>().size = new Vector3(3, 1, 1);
+            }
+            TestScene.Box("Tile_WALL", new Vector3(38.9f, 5, 0));
+            TestScene.Box("Tile_WALL", new Vector3(41.1f, 5, 0));
+            gel = TestScene.Box("Gel", new Vector3(40, 5, 0), tag: "Enemy");
+            gel.GetComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 1);
+            gel.AddComponent<Rigidbody>();
+            gel.AddComponent<SpriteRenderer>();
+            gel.AddComponent<FlyingMovement>();
+        });
+        // With no clear direction the draw for one used to spin for ever inside the frame.
+        Assert.True(System.Threading.Tasks.Task.Run(() => Engine.Frames(300)).Wait(10000));
+        Assert.Equal(new Vector3(40, 5, 0), gel.transform.position);
+    }
+}
