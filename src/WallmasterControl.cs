@@ -11,7 +11,7 @@ public class WallmasterControl : MonoBehaviour
 {
     public GameObject creeperPrefab; //Wallmaster prefab
     public Transform levelCenter;    //Center of the level (set in inspector)
-    public float spawnOffset = 1f;   //How far outside the wall the creeper spawns
+    public float spawnOffset = 1f;   //How far in from the wall the creeper spawns
 
     private GameObject[] creeperWalls; //List of walls the creeper can spawn from
     private Coroutine spawnCoroutine;  //Store the coroutine reference
@@ -58,12 +58,10 @@ public class WallmasterControl : MonoBehaviour
             //Pick a random wall from the assigned walls
             GameObject wall = creeperWalls[Random.Range(0, creeperWalls.Length)];
 
-            // Calculate the spawn position just outside the wall (the *just* meaning 1 unit in the direction away from center)
+            // Calculate the spawn position just inside the wall (spawnOffset units toward the level center)
             Vector3 wallPosition = wall.transform.position;
-            // Despite the name this points toward the level center, so the creeper lands
-            // spawnOffset units inward from the wall.
-            Vector3 directionAwayFromCenter = (levelCenter.position - wallPosition).normalized;
-            Vector3 spawnPosition = wallPosition + directionAwayFromCenter * spawnOffset;
+            Vector3 directionTowardCenter = (levelCenter.position - wallPosition).normalized;
+            Vector3 spawnPosition = wallPosition + directionTowardCenter * spawnOffset;
 
             // Spawn the Wallmaster 
             GameObject enemy = Instantiate(creeperPrefab, spawnPosition, Quaternion.identity);
