@@ -50,10 +50,10 @@ public class BulletControl : MonoBehaviour
     }
 
     private void GenerateProjectiles(){
-        GameObject newProjUL = Instantiate(projUL, transform.position, Quaternion.identity);
-        GameObject newProjUR = Instantiate(projUR, transform.position, Quaternion.identity);
-        GameObject newProjBL = Instantiate(projBL, transform.position, Quaternion.identity);
-        GameObject newProjBR = Instantiate(projBR, transform.position, Quaternion.identity);
+        Instantiate(projUL, transform.position, Quaternion.identity);
+        Instantiate(projUR, transform.position, Quaternion.identity);
+        Instantiate(projBL, transform.position, Quaternion.identity);
+        Instantiate(projBR, transform.position, Quaternion.identity);
 
 
     }

@@ -56,7 +56,7 @@ public class PlayerResources : MonoBehaviour
             Vector3 spawnPos = parent.position +
                 new Vector3(offsetX, offsetY, 0f); // Z = 0 ensures same plane
 
-            GameObject item = Instantiate(prefab, spawnPos, Quaternion.identity, parent);
+            Instantiate(prefab, spawnPos, Quaternion.identity, parent);
         }
     }
 }
