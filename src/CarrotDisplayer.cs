@@ -21,7 +21,7 @@ public class CarrotDisplayer : MonoBehaviour
             text_component.text = 99.ToString();
         }
         else if (inventory != null && text_component != null) {
-            text_component.text = (inventory.GetCarrots()).ToString();
+            text_component.text = inventory.GetCarrots().ToString();
         }
     }
 }

@@ -45,7 +45,7 @@ public class Collector : MonoBehaviour
                 if (hasHealth != null) {
                     // At health 2 or less a heart adds 1, so the result stays within 3; above 2 it
                     // is set to 3.
-                    if ((hasHealth.getHealth()) <= (2)) {
+                    if (hasHealth.getHealth() <= 2) {
                         hasHealth.AlterHealth(1);
                     }
                     else {

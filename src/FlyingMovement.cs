@@ -124,7 +124,7 @@ public class FlyingMovement : MovementBase
         {
             // The int overload of Range excludes the upper bound, so bursts last 2 to 4 seconds
             // and the pauses below 2 to 3 seconds.
-            float duration = (float)Random.Range(2, 5);
+            float duration = Random.Range(2, 5);
 
             SetRandomDirection();
             isMoving = true;
@@ -133,7 +133,7 @@ public class FlyingMovement : MovementBase
 
             isMoving = false;
 
-            duration = (float)Random.Range(2, 4);
+            duration = Random.Range(2, 4);
             // Wait for a few seconds
             yield return new WaitForSeconds(duration);
 

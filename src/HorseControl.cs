@@ -116,7 +116,7 @@ public class HorseControl : MonoBehaviour
         } 
         else{
             StartCoroutine(RotateOverTime(-25, mountCooldownTime/15));
-            yield return new WaitForSeconds((mountCooldownTime/15));
+            yield return new WaitForSeconds(mountCooldownTime/15);
         }
         sr.sprite = mad_sprite2;
         yield return new WaitForSeconds(mountCooldownTime/10);
