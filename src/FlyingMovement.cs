@@ -25,7 +25,7 @@ public class FlyingMovement : MovementBase
         rb.freezeRotation = true;
         spriteRenderer = GetComponent<SpriteRenderer>();
         SetRandomDirection();
-        StartCoroutine(ChangeDirectionEveryThreeSeconds());
+        StartCoroutine(ChangeDirectionEveryFewSeconds());
         StartCoroutine(ContinuouslyCheckRaycast());
     }
 
@@ -118,7 +118,7 @@ public class FlyingMovement : MovementBase
         movementDirection = nextDirection.normalized;
     }
 
-    IEnumerator ChangeDirectionEveryThreeSeconds()
+    IEnumerator ChangeDirectionEveryFewSeconds()
     {
         while (true)
         {

@@ -134,30 +134,30 @@ public class Sword : WeaponUtils
     /// </summary>
     private void AnimateBullet(GameObject bullet)
     {
-        Rigidbody rr = bullet.GetComponent<Rigidbody>();
+        Rigidbody bullet_rb = bullet.GetComponent<Rigidbody>();
         SpriteRenderer sr=bullet.GetComponent<SpriteRenderer>();
         if (sr != null)
         {
             if (ArrowKeyMovement.current_direction == "right")
             {
                 sr.sprite = bulletSprites[0];
-                rr.linearVelocity = new Vector2(10, 0);
+                bullet_rb.linearVelocity = new Vector2(10, 0);
 
             }
             else if (ArrowKeyMovement.current_direction == "left")
             {
                 sr.sprite = bulletSprites[1];
-                rr.linearVelocity = new Vector2(-10, 0);
+                bullet_rb.linearVelocity = new Vector2(-10, 0);
             }
             else if (ArrowKeyMovement.current_direction == "up")
             {
                 sr.sprite = bulletSprites[2];
-                rr.linearVelocity = new Vector2(0, 10);
+                bullet_rb.linearVelocity = new Vector2(0, 10);
             }
             else if (ArrowKeyMovement.current_direction == "down")
             {
                 sr.sprite = bulletSprites[3];
-                rr.linearVelocity = new Vector2(0, -10);
+                bullet_rb.linearVelocity = new Vector2(0, -10);
             }
         }
     }
